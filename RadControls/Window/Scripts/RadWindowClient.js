@@ -129,7 +129,7 @@ RadWindowManager.prototype.Popup = function (template, message, callback)
     settings.VisibleStatusbar = false;
     settings.Behavior = 36;
     settings.Width = "320";
-    settings.Height = "180";
+    settings.Height = "130";
     var popup = new RadWindow(this, template + ++this.PopupCount, settings);
     popup.Html = html;
     popup.Callback = callback;
@@ -231,6 +231,7 @@ RadWindow.prototype.Build = function ()
     var self = this, settings = this.Settings, manager = this.Manager;
     var element = this.Element = document.getElementById(manager.Id + "_wrapper").querySelector(".rwTemplate").cloneNode(true);
     element.className = "rwWindow";
+    element.style.display = "";
     this.Frame = this.Find("rwFrame");
     var flags = { Pin: 8, Reload: 64, Minimize: 2, Maximize: 16, Close: 4 };
     for (var command in flags)
