@@ -29,9 +29,8 @@ namespace Telerik.RadWindowUtils
 			ClearValidationResult();
 			XmlSchemaCollection myXmlSchemaColl = new XmlSchemaCollection();    				
 			myXmlSchemaColl.Add("", xsdDoc);	
-			// Re-serialises the document and validates the text; ASCII encoding replaces non-ASCII
-			// characters with '?', so the validated text can differ from the in-memory document.
-			XmlTextReader xmlReader = new XmlTextReader( new MemoryStream(Encoding.ASCII.GetBytes( xmlDoc.OuterXml )) );
+			// Re-serialises the document and validates the text as read, whatever its characters.
+			XmlTextReader xmlReader = new XmlTextReader( new StringReader( xmlDoc.OuterXml ) );
 			// Null resolvers on both readers stop external DTDs and entities from being fetched.
 			xmlReader.XmlResolver = null;
 			XmlValidatingReader xmlValReader = new XmlValidatingReader(xmlReader);

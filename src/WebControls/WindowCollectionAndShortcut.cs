@@ -63,10 +63,11 @@ namespace Telerik.WebControls
 
         public virtual void Insert(int insertIndex, RadWindow inputItem)
         {
-            // The same index is used for both, so this assumes control positions match list
-            // positions.
-            this._ParentManager.Controls.AddAt(insertIndex, inputItem);
+            // The list checks the index; the control goes before the window that follows it in the
+            // list, or last when that one is not among the manager's controls.
             this.List.Insert(insertIndex, inputItem);
+            int controlIndex = insertIndex + 1 < this.List.Count ? this._ParentManager.Controls.IndexOf((RadWindow)this.List[insertIndex + 1]) : -1;
+            this._ParentManager.Controls.AddAt(controlIndex < 0 ? this._ParentManager.Controls.Count : controlIndex, inputItem);
         }
 
         public virtual void Remove(RadWindow inputItem)
@@ -77,14 +78,17 @@ namespace Telerik.WebControls
 
         public new void RemoveAt(int index)
         {
-            this._ParentManager.Controls.RemoveAt(index);
+            this._ParentManager.Controls.Remove((RadWindow)this.List[index]);
             this.List.RemoveAt(index);
         }
 
         public new void Clear()
         {
-            // This also removes every other child of the manager, not only windows.
-            this._ParentManager.Controls.Clear();
+            foreach (RadWindow window in this.List)
+            {
+                this._ParentManager.Controls.Remove(window);
+            }
+
             this.List.Clear();
         }
 

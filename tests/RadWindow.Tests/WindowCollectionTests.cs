@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Web.UI.WebControls;
 using Telerik.WebControls;
 using Xunit;
 
@@ -34,6 +35,25 @@ public class WindowCollectionTests
         manager.Windows.Clear();
         Assert.Empty(manager.Controls);
         Assert.Empty(manager.Windows);
+    }
+
+    [Fact]
+    public void RemoveAtInsertAndClearTouchOnlyWindowsBesideOtherControlsAndListOnlyWindows()
+    {
+        RadWindowManager manager = ManagerWithWindows("a", "c");
+        Label label = new Label();
+        manager.Controls.AddAt(0, label);
+        manager.Windows.AddRange(new[] { new RadWindow { ID = "d" } });
+        manager.Windows.RemoveAt(0);
+        Assert.Same(label, manager.Controls[0]);
+        Assert.Equal("c", manager.Controls[1].ID);
+
+        RadWindow b = new RadWindow { ID = "b" };
+        manager.Windows.Insert(1, b);
+        Assert.Same(b, manager.Controls[2]);
+
+        manager.Windows.Clear();
+        Assert.Same(label, Assert.Single(manager.Controls));
     }
 
     [Fact]
