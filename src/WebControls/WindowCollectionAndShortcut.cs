@@ -58,7 +58,7 @@ namespace Telerik.WebControls
                 return (int)inputItem;
             }
 
-            throw new ArgumentException("You may use only a RadWindow object, string or an integer as index in the WindowCollection.");
+            throw new ArgumentException(Telerik.RadWindowUtils.ExceptionString.CollectionIndexTypeException);
         }
 
         public virtual void Insert(int insertIndex, RadWindow inputItem)
@@ -133,17 +133,17 @@ namespace Telerik.WebControls
         {
             if (startIndex < 0)
             {
-                throw new ArgumentOutOfRangeException("index", startIndex, "Argument cannot be negative.");
+                throw new ArgumentOutOfRangeException("index", startIndex, Telerik.RadWindowUtils.ExceptionString.IndexOutOfRangeMessage);
             }
 
             if (itemCount < 0)
             {
-                throw new ArgumentOutOfRangeException("count", itemCount, "Argument cannot be negative.");
+                throw new ArgumentOutOfRangeException("count", itemCount, Telerik.RadWindowUtils.ExceptionString.IndexOutOfRangeMessage);
             }
 
             if (startIndex + itemCount > this.List.Count)
             {
-                throw new ArgumentException("Arguments denote invalid range of elements.");
+                throw new ArgumentException(Telerik.RadWindowUtils.ExceptionString.InvalidRangeMessage);
             }
 
             if (itemCount == 0)
@@ -163,7 +163,7 @@ namespace Telerik.WebControls
         {
             if (inputItems == null)
             {
-                throw new ArgumentNullException("Null object reference");
+                throw new ArgumentNullException(Telerik.RadWindowUtils.ExceptionString.NullObjectMessage);
             }
 
             if (inputItems.Length == 0)
@@ -191,18 +191,18 @@ namespace Telerik.WebControls
         {
             if (startIndex < 0)
             {
-                throw new ArgumentOutOfRangeException("index", startIndex, "Argument cannot be negative.");
+                throw new ArgumentOutOfRangeException("index", startIndex, Telerik.RadWindowUtils.ExceptionString.IndexOutOfRangeMessage);
             }
 
             if (itemCount < 0)
             {
-                throw new ArgumentOutOfRangeException("count", itemCount, "Argument cannot be negative.");
+                throw new ArgumentOutOfRangeException("count", itemCount, Telerik.RadWindowUtils.ExceptionString.IndexOutOfRangeMessage);
             }
 
             // Bounds are checked first, so an invalid range throws even when itemCount is 0 or 1.
             if (startIndex + itemCount > this.Count)
             {
-                throw new ArgumentException("Arguments denote invalid range of elements.");
+                throw new ArgumentException(Telerik.RadWindowUtils.ExceptionString.InvalidRangeMessage);
             }
 
             if (itemCount <= 1)
