@@ -262,9 +262,7 @@ namespace Telerik.WebControls
 
         private HtmlTextWriter CreateRenderContext(StringBuilder tempStream)
         {
-            StringWriter stringWriter = new StringWriter(tempStream);
-            HtmlTextWriter htmlWriter = new HtmlTextWriter(stringWriter);
-            return htmlWriter;
+            return new HtmlTextWriter(new StringWriter(tempStream));
         }
 
         protected internal string GetBaseSkin()
